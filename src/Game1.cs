@@ -107,7 +107,7 @@ namespace SzostaGra_Model
             // The inner loop calls siatka.Draw once per effect on the mesh, so a mesh with two
             // effects is drawn twice.
             foreach (ModelMesh siatka in czajniczek.Meshes)
-                foreach (Effect sa in siatka.Effects)
+                foreach (Effect efekt_siatki in siatka.Effects)
                     siatka.Draw();
             base.Draw(gameTime);
         }
